@@ -468,7 +468,7 @@ namespace DataSave
                 // The chart image is written to Download\chart.png under the working directory
                 // before the export form opens.
                 string path = System.Environment.CurrentDirectory + "\\Download" + "\\chart.png";
-                LineChart.SaveToImage(path, ImageFormat.Png);
+                LineChart.SaveImage(path, ImageFormat.Png);
                 Exportform export = new Exportform(table);
                 export.Show();
                 return;
