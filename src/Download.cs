@@ -575,7 +575,7 @@ namespace DataSave
                         e.Text = e.HitTestResult.Axis.Name;
                         break;
                     case ChartElementType.DataPoint:
-                        int point = e.HitTestResult.PointIndex;
+                        int point = e.HitTestResult.PointIndex + 1;
                         e.Text = "Data Point : "+ point + "|" + 
                             table.Rows[point - 1].ItemArray[1].ToString().Replace("  "," ") + "|" + 
                             table.Rows[point - 1].ItemArray[2]?.ToString() + " " + 
