@@ -205,9 +205,10 @@ namespace DataSave
                         case "bar": data = (dat * 0.00001).ToString("f3"); break;
                         case "kgf/cm²": data = (dat * 0.0000102).ToString("f3"); break;
                         case "mbar": data = (dat * 0.01).ToString("f3"); break;
-                        case "Torr": data = (dat * 133.3223684).ToString("f0"); break;
+                        case "Torr": data = (dat / 133.3223684).ToString("f0"); break;
                         case "Pa": data = (dat).ToString("f1"); break;
-                        case "mH2O": data = (dat * 0.101972).ToString("f2"); break;
+                        case "mH₂O": data = (dat * 0.000101972).ToString("f3"); break;
+                        case "mmH₂O": data = (dat * 0.101972).ToString("f2"); break;
                         case "mmHg": data = (dat * 0.0075006).ToString("f3"); break;
                         default: data = dat.ToString(); break;
                     }
