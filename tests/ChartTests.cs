@@ -15,12 +15,8 @@ namespace DataSave.Tests
 
         static Download Downloaded()
         {
-            Download page = Ui.Start();
-            using (Line gauge = Line.Gauge20())
-            {
-                Search.Find(gauge.Port);
-                Ui.Download(page, "Pa");
-            }
+            Download page = Ui.Downloaded();
+            // Drawn once, so that ZedGraph maps values to pixels.
             Ui.Get<Chart>(page, "LineChart").Refresh();
             return page;
         }

@@ -15,12 +15,7 @@ namespace DataSave.Tests
         {
             Ui.Run(() =>
             {
-                Download page = Ui.Start();
-                using (Line gauge = Line.Gauge20())
-                {
-                    Search.Find(gauge.Port);
-                    Ui.Download(page, "Pa");
-                }
+                Download page = Ui.Downloaded();
                 Ui.Get<Button>(page, "BT_excel").PerformClick();
                 Exportform export = Application.OpenForms.OfType<Exportform>().Single();
                 TextBox name = export.Controls.OfType<TextBox>().Single();

@@ -104,6 +104,18 @@ namespace DataSave.Tests
             Application.DoEvents();
         }
 
+        /// <summary>Opens the main window and downloads, in pascals, from the gauge of Line.Gauge20.</summary>
+        public static Download Downloaded()
+        {
+            Download page = Start();
+            using (Line gauge = Line.Gauge20())
+            {
+                Search.Find(gauge.Port);
+                Download(page, "Pa");
+            }
+            return page;
+        }
+
         public static string Panel(Download page, string name)
         {
             return Get<Panel>(page, "panel1").Controls[name].Text;

@@ -85,7 +85,7 @@ namespace Sunny.UI
             if (e.Index >= 0)
             {
                 Color color = (e.State & DrawItemState.Selected) != 0 ? ItemSelectForeColor : ForeColor;
-                TextRenderer.DrawText(e.Graphics, Items[e.Index].ToString(), Font, e.Bounds, color, TextFormatFlags.VerticalCenter);
+                TextRenderer.DrawText(e.Graphics, Items[e.Index].ToString(), Font, e.Bounds, color, TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter);
             }
             base.OnDrawItem(e);
         }
