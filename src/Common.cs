@@ -39,10 +39,15 @@ namespace Common
                 string text = line.Trim();
                 if (text.StartsWith("[") && text.EndsWith("]"))
                     current = text.Substring(1, text.Length - 2);
-                else if (current == section && text.IndexOf('=') > 0 && text.Substring(0, text.IndexOf('=')).Trim() == key)
+                else if (current == section && IsKey(text, key))
                     return text.Substring(text.IndexOf('=') + 1).Trim();
             }
             return null;
+        }
+
+        static bool IsKey(string line, string key)
+        {
+            return line.IndexOf('=') > 0 && line.Substring(0, line.IndexOf('=')).Trim() == key;
         }
 
         /// <summary>Sets key in section to value, adding the key or the section where they are missing.</summary>
@@ -59,7 +64,7 @@ namespace Common
                 }
                 int end = lines.FindIndex(start + 1, l => l.Trim().StartsWith("["));
                 if (end < 0) end = lines.Count;
-                int at = lines.FindIndex(start + 1, end - start - 1, l => l.Contains("=") && l.Substring(0, l.IndexOf('=')).Trim() == key);
+                int at = lines.FindIndex(start + 1, end - start - 1, l => IsKey(l, key));
                 if (at < 0)
                     lines.Insert(end, key + "=" + value);
                 else

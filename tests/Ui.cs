@@ -60,7 +60,6 @@ namespace DataSave.Tests
                 timer.Dispose();
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                     form.Dispose();
-                ModBus.port.Close();
                 done.Set();
             });
             done.Wait();
