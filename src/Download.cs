@@ -89,7 +89,7 @@ namespace DataSave
                 // margins. A height of 612 with a 57 px nav bar gives (612 - 57 - 35) / 2 = 260.
                 LineChart.Height = (this.Height - uiNavBar1.Height - 35) / 2;
                 LineChart.Width = this.Width - 24;
-                panel1.Location = new Point(LineChart.Location.X + LineChart.Width - panel1.Width, LineChart.Location.Y);
+                panel1.Location = new Point(LineChart.Width - panel1.Width, 0);
                 DataGrid.Location = new Point(12, LineChart.Location.Y + LineChart.Height + 12);
                 DataGrid.Height = (this.Height - uiNavBar1.Height - 35) / 2;
                 DataGrid.Width = this.Width - 24;
@@ -395,7 +395,7 @@ namespace DataSave
             // Each retry calls this method again, nesting one level deeper per attempt.
             if (ShowAskDialog("Failed to delete data,try one more time or not?", true))
             {
-                data_clear();
+                return data_clear();
             }
             return false;
         }
@@ -408,18 +408,18 @@ namespace DataSave
         {
             if (Search.search == true)
             {
-                // The port is reopened at 19200 baud, 8N1, on the port name found by Search, the
-                // same as on entering the page.
-                if (ModBus.port.IsOpen == true)
-                    ModBus.port.Close();
-                ModBus.name = Search.PortName;
-                ModBus.baud = 19200;
-                ModBus.parity = Parity.None;
-                ModBus.bits = 8;
-                ModBus.stop = StopBits.One;
-                ModBus.initport();
                 if (this.backgroundWorker1.IsBusy != true)
                 {
+                    // The port is reopened at 19200 baud, 8N1, on the port name found by Search,
+                    // the same as on entering the page.
+                    if (ModBus.port.IsOpen == true)
+                        ModBus.port.Close();
+                    ModBus.name = Search.PortName;
+                    ModBus.baud = 19200;
+                    ModBus.parity = Parity.None;
+                    ModBus.bits = 8;
+                    ModBus.stop = StopBits.One;
+                    ModBus.initport();
                     AsideEnabledEvent?.Invoke(false);
                     CMB_unit.Enabled = false;
                     panel1.Visible = false;
