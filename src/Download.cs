@@ -351,7 +351,7 @@ namespace DataSave
         #region 界面响应
 
         //清除按键
-        private void uiButton1_Click(object sender, EventArgs e)//清空历史数据
+        private void BT_clear_Click(object sender, EventArgs e)//清空历史数据
         {
             // Clearing is refused while a download runs and before a device has been found.
             if (backgroundWorker1.IsBusy == true)
@@ -813,7 +813,7 @@ namespace DataSave
             this.BT_clear.Style = UIStyle.Custom;
             this.BT_clear.TabIndex = 11;
             this.BT_clear.Text = "清空";
-            this.BT_clear.Click += new EventHandler(this.uiButton1_Click);
+            this.BT_clear.Click += new EventHandler(this.BT_clear_Click);
             // 
             // backgroundWorker1
             // 
