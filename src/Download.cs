@@ -139,7 +139,7 @@ namespace DataSave
 
             // Record total from register 0x9B, high byte first: 0x01, 0x2C gives 300. It sizes the
             // progress step below.
-            Num = (int)recive[3] * 256 + (int)recive[4];
+            Num = recive[3] * 256 + recive[4];
 
             //通知设备传输状态
             send = new byte[] { 0x01, 0x06, 0x00, 0xA0, 0xAA, 0x55 };
@@ -179,7 +179,7 @@ namespace DataSave
                     {
                         // This parse only checks that the date is valid. A record whose date does
                         // not parse is skipped, and it is not counted, numbered or charted.
-                        DateTime T_date = Convert.ToDateTime(date);
+                        Convert.ToDateTime(date);
                     }
                     catch
                     {
@@ -206,7 +206,7 @@ namespace DataSave
                         case "kgf/cm²": data = (dat * 0.0000102).ToString("f3"); break;
                         case "mbar": data = (dat * 0.01).ToString("f3"); break;
                         case "Torr": data = (dat / 133.3223684).ToString("f0"); break;
-                        case "Pa": data = (dat).ToString("f1"); break;
+                        case "Pa": data = dat.ToString("f1"); break;
                         case "mH₂O": data = (dat * 0.000101972).ToString("f3"); break;
                         case "mmH₂O": data = (dat * 0.101972).ToString("f2"); break;
                         case "mmHg": data = (dat * 0.0075006).ToString("f3"); break;
@@ -275,7 +275,7 @@ namespace DataSave
                             panel1.Controls["max"].Text = "Max:       " + max.ToString() + "  " + unit;
                             panel1.Controls["min"].Text = "Min:       " + min.ToString() + "  " + unit;
                             panel1.Controls["ave"].Text = "Average: " + (average / table.Rows.Count).ToString("f3") + "  " + unit;
-                            panel1.Controls["point"].Text = "Points:    " + (table.Rows.Count).ToString();
+                            panel1.Controls["point"].Text = "Points:    " + table.Rows.Count.ToString();
 
                             // The Y range is padded by 20% of each bound's magnitude: min 2.0 and
                             // max 2.5 give 1.6 to 3.0. Equal bounds would leave no height, so the
@@ -377,7 +377,7 @@ namespace DataSave
             recive = ModBus.Data_send(send, 8, 500);
             // A null reply becomes an empty array, so the echo comparison fails instead of
             // throwing.
-            byte[] id = (recive ?? new byte[0]).Skip(0).Take(6).ToArray();
+            byte[] id = (recive ?? new byte[0]).Take(6).ToArray();
             // A successful write-single-register reply echoes the first 6 bytes of the request.
             if (id.SequenceEqual(send))
             {
@@ -385,7 +385,7 @@ namespace DataSave
                 send = new byte[] { 0x01, 0x06, 0x00, 0xA2, 0x55, 0xA0 };
                 ModBus.Data_send(send, 8, 500);
                 recive = ModBus.Data_send(send, 8, 500);
-                id = (recive ?? new byte[0]).Skip(0).Take(6).ToArray();
+                id = (recive ?? new byte[0]).Take(6).ToArray();
                 if (id.SequenceEqual(send))
                 {
                     UIMessageBox.ShowSuccess("Data deleted successfully.");
